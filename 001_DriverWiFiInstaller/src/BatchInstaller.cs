@@ -317,10 +317,10 @@ namespace DriverWiFiInstaller
                     return;
 
                 //Запись настроек в реестр -- устанавливаем в HKEY_LOCAL_MACHINE\SOFTWARE\Alnotor Soft\Driver 1C в параметр Path путь установки
-                Microsoft.Win32.RegistryKey driver1CKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Alnotor Soft\Driver 1C\", true);
+                Microsoft.Win32.RegistryKey driver1CKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Alnotor Soft\Driver 1C", true);
                 if (driver1CKey == null)
                 {
-                    driver1CKey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\Alnotor Soft\Driver 1C\");
+                    driver1CKey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\Alnotor Soft\Driver 1C");
                 }
 
                 driver1CKey.SetValue("Path", Path.Combine(targ, @"Control Panel\"), Microsoft.Win32.RegistryValueKind.String);
