@@ -1,0 +1,39 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Tests
+{
+    /// <summary>
+    /// Answers the modal windows (message boxes, dialogs) that the code under test opens, so no test hangs:
+    /// each is recorded by its caption and handed to the answer, or closed.
+    /// </summary>
+    sealed class Dialogs : IDisposable
+    {
+        readonly Timer timer = new Timer { Interval = 100 };
+
+        public readonly List<string> Captions = new List<string>();
+
+        public Dialogs(Action<Form> answer = null)
+        {
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    Captions.Add(form.Text);
+                    if (answer != null && !form.GetType().Name.StartsWith("MessageBox"))
+                        answer(form);
+                    else
+                        form.Close();
+                }
+            };
+            timer.Start();
+        }
+
+        public void Dispose()
+        {
+            timer.Dispose();
+        }
+    }
+}
