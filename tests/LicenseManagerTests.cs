@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Alnotor.Warehouse;
@@ -16,6 +19,8 @@ namespace Tests
     public class LicenseManagerTests : IDisposable
     {
         readonly string licenceFolder = licenseInformation.GetLicensePaths()[0];
+        // The terminal server's folder, two levels above the application base as the code finds it.
+        readonly string serverFolder = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(AppDomain.CurrentDomain.SetupInformation.ApplicationBase)), "Server");
         readonly string temporary = Path.Combine(Path.GetTempPath(), "licences-" + Guid.NewGuid().ToString("N"));
 
         public LicenseManagerTests()
@@ -28,6 +33,8 @@ namespace Tests
         {
             foreach (string file in Directory.GetFiles(licenceFolder))
                 File.Delete(file);
+            foreach (string name in new[] { "LicenseInfo.xml", "Devices.xml", "Alnotor.MobileSMARTS.Server.exe.config" })
+                File.Delete(Path.Combine(serverFolder, name));
             Directory.Delete(temporary, true);
         }
 
@@ -42,6 +49,25 @@ namespace Tests
             string path = Path.Combine(temporary, name);
             File.WriteAllText(path, text);
             return path;
+        }
+
+        void WriteServerFile(string name, string text)
+        {
+            File.WriteAllText(Path.Combine(serverFolder, name), text);
+        }
+
+        void SetServerPort(string port)
+        {
+            WriteServerFile("Alnotor.MobileSMARTS.Server.exe.config", "<configuration><appSettings><add key=\"serverPort\" value=\"" + port + "\" /></appSettings></configuration>");
+        }
+
+        static List<string> RunProgram(params string[] args)
+        {
+            using (Dialogs dialogs = new Dialogs())
+            {
+                typeof(GetLicense).Assembly.EntryPoint.Invoke(null, new object[] { args });
+                return dialogs.Messages;
+            }
         }
 
         static T Find<T>(Form form, string name) where T : Control
@@ -123,6 +149,97 @@ namespace Tests
             string file = WriteFile("lic1.xml", "<License><Application>X</Application><LicenseData>not xml</LicenseData></License>");
 
             Assert.Null(licenseInformation.GetLicensedDevices(file, "X"));
+        }
+   
+        [Fact]
+        public void PlainStartListsTheLicencesWithTerminalsAndTheServersView()
+        {
+            File.WriteAllText(Path.Combine(licenceFolder, "lic1.xml"), Licence("<Terminal>T-001</Terminal><Terminal>T-002</Terminal>"));
+            File.WriteAllText(Path.Combine(licenceFolder, "lic2.xml"), Licence("<Terminal>T-003</Terminal>"));
+            File.WriteAllText(Path.Combine(licenceFolder, "other.xml"), Licence("<Terminal>T-007</Terminal>"));
+            WriteServerFile("LicenseInfo.xml", "<DeviceInfoCollection><CurrentDeviceInfo DeviceId=\"T-001\" /></DeviceInfoCollection>");
+            WriteServerFile("Devices.xml", "<DeviceInfoCollection><CurrentDeviceInfo DeviceId=\"T-001\" Model=\"CT60\" /><CurrentDeviceInfo DeviceId=\"T-009\" /></DeviceInfoCollection>");
+            SetServerPort("");
+
+            string report = Assert.Single(RunProgram());
+
+            Assert.Equal("Лицензия: \"lic1.xml\"\r\n    Терминалы:\r\n T-001\r\n T-002\r\n"
+                + "Лицензия: \"lic2.xml\"\r\n    Терминалы:\r\n T-003\r\n"
+                + "Сервер терминалов\r\n    Лицензия:\r\n T-001\r\n    Устройства:\r\n T-001\r\n T-009\r\n", report);
+        }
+
+        [Fact]
+        public void AddCopiesTheLicenceFileAndReportsIt()
+        {
+            string file = WriteFile("lic9.xml", Licence("<Terminal>T-009</Terminal>"));
+
+            string report = Assert.Single(RunProgram("/add", file));
+
+            Assert.StartsWith("Файл лицензии успешно добавлен.", report);
+            Assert.Contains(" T-009\r\n", report);
+            Assert.Equal("T-009", Assert.Single(licenseInformation.GetCurrentLicense()).deviceInformation[0].DeviceId);
+        }
+
+        [Fact]
+        public void AddedLicenceReportNamesEachReadableFile()
+        {
+            string first = WriteFile("lic1.xml", Licence("<Terminal>T-001</Terminal>"));
+            string second = WriteFile("lic2.xml", Licence(""));
+            string broken = WriteFile("lic3.xml", "broken");
+
+            string one = licenseInformation.getInformationAboutAddedLicense(new[] { first });
+            string two = licenseInformation.getInformationAboutAddedLicense(new[] { first, broken, second });
+
+            Assert.Equal("Файл лицензии успешно добавлен. Теперь можно удалить временный файл.\r\nДобавленные лицензии:\r\n"
+                + "Лицензия: \"" + first + "\"\r\n    Терминалы:\r\n T-001\r\n", one);
+            Assert.Equal("Файлы лицензий успешно добавлены. Теперь можно удалить временные файлы.\r\nДобавленные лицензии:\r\n"
+                + "Лицензия: \"" + first + "\"\r\n    Терминалы:\r\n T-001\r\n"
+                + "Лицензия: \"" + second + "\"\r\n    Терминалы:\r\nДанные о терминах не обнаружены в лицензии.", two);
+            Assert.Null(licenseInformation.getInformationAboutAddedLicense(new string[0]));
+            Assert.Null(licenseInformation.getInformationAboutAddedLicense(null));
+        }
+
+        [Fact]
+        public void EmptyServerRepliesGiveNoCollections()
+        {
+            infoFromServer info = new LocalServer().GetTerminals();
+
+            Assert.Null(info.license);
+            Assert.Null(info.devices);
+        }
+
+        [Fact]
+        public void ServerThatIsDownIsLoggedAndRethrown()
+        {
+            SetServerPort("9599");
+            long logged = File.Exists(Alnotor.Log.FilePath) ? new FileInfo(Alnotor.Log.FilePath).Length : 0;
+
+            Assert.ThrowsAny<WebException>(() => new LocalServer().GetTerminals());
+
+            using (FileStream log = File.OpenRead(Alnotor.Log.FilePath))
+            {
+                log.Seek(logged, SeekOrigin.Begin);
+                Assert.Contains("WebException", new StreamReader(log).ReadToEnd());
+            }
+        }
+
+        [Fact]
+        public void LicenceProblemCodesEqualTheirPositions()
+        {
+            List<LicenseProblem> rules = LicenseProblem.Generaterules();
+
+            Assert.Equal(10, rules.Count);
+            for (int i = 0; i < rules.Count; i++)
+                Assert.Equal(i, rules[i].code);
+        }
+
+        [Fact]
+        public void HandleMadeFromBytesReadsBackAsAString()
+        {
+            Encoding encoding = Marshal.SystemDefaultCharSize == 2 ? Encoding.Unicode : Encoding.UTF8;
+
+            using (HGlobalSafeHandle handle = new HGlobalSafeHandle(encoding.GetBytes("терминал\0")))
+                Assert.Equal("терминал", handle.ToString());
         }
     }
 }
