@@ -38,6 +38,12 @@ namespace Tests
             timer.Start();
         }
 
+        /// <summary>A control of a form by its designer name.</summary>
+        public static T Find<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true)[0];
+        }
+
         public void Dispose()
         {
             timer.Dispose();

@@ -70,11 +70,6 @@ namespace Tests
             }
         }
 
-        static T Find<T>(Form form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true)[0];
-        }
-
         [Fact]
         public void GetLicenseWindowAsksForAKeyAndShowsTheRefusalWithRetry()
         {
@@ -82,7 +77,7 @@ namespace Tests
             using (GetLicense form = new GetLicense("T-001"))
             {
                 form.Show();
-                Panel keyPanel = Find<Panel>(form, "pInsertKey");
+                Panel keyPanel = Dialogs.Find<Panel>(form, "pInsertKey");
                 for (int waited = 0; !keyPanel.Visible && waited < 10000; waited += 50)
                 {
                     Application.DoEvents();
@@ -90,18 +85,18 @@ namespace Tests
                 }
                 Assert.True(keyPanel.Visible);
 
-                Find<Button>(form, "bGetLicense").PerformClick();
+                Dialogs.Find<Button>(form, "bGetLicense").PerformClick();
                 Assert.Equal(new[] { "Получение лицензии" }, dialogs.Captions);
                 Assert.True(keyPanel.Visible);
 
-                TextBox code = Find<TextBox>(form, "tbCode");
+                TextBox code = Dialogs.Find<TextBox>(form, "tbCode");
                 code.Text = "KEY-1";
-                Find<Button>(form, "bGetLicense").PerformClick();
-                string text = Find<RichTextBox>(form, "rtbInfo").Text;
+                Dialogs.Find<Button>(form, "bGetLicense").PerformClick();
+                string text = Dialogs.Find<RichTextBox>(form, "rtbInfo").Text;
                 Assert.Contains("по коду \"KEY-1\", для терминала \"T-001\"", text);
                 Assert.Contains("Ключ активации не принят сервером лицензий", text);
                 Assert.False(keyPanel.Visible);
-                Button retry = Find<Button>(form, "bRepeat");
+                Button retry = Dialogs.Find<Button>(form, "bRepeat");
                 Assert.True(retry.Visible);
 
                 retry.PerformClick();

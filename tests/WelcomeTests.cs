@@ -71,11 +71,6 @@ namespace Tests
             return "/cWi-Fi Проф|" + backups;
         }
 
-        static T Find<T>(Form form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true)[0];
-        }
-
         [Fact]
         public void OneVersionIsStartedAtOnceThroughTheLauncher()
         {
@@ -99,14 +94,14 @@ namespace Tests
                 Assert.True(form.Initialize());
                 form.Show();
 
-                Assert.True(Find<Button>(form, "btn1C81").Enabled);
-                Assert.True(Find<Button>(form, "btn1C83").Enabled);
-                Assert.False(Find<Button>(form, "btn1C82").Enabled);
-                Assert.False(Find<Label>(form, "label81").Visible);
-                Assert.False(Find<Label>(form, "label83").Visible);
-                Assert.True(Find<Label>(form, "label82").Visible);
+                Assert.True(Dialogs.Find<Button>(form, "btn1C81").Enabled);
+                Assert.True(Dialogs.Find<Button>(form, "btn1C83").Enabled);
+                Assert.False(Dialogs.Find<Button>(form, "btn1C82").Enabled);
+                Assert.False(Dialogs.Find<Label>(form, "label81").Visible);
+                Assert.False(Dialogs.Find<Label>(form, "label83").Visible);
+                Assert.True(Dialogs.Find<Label>(form, "label82").Visible);
 
-                Find<Button>(form, "btn1C81").PerformClick();
+                Dialogs.Find<Button>(form, "btn1C81").PerformClick();
 
                 Assert.Equal(new[] { "enterprise", "/f/bases/sklad", Processing("(8.1) Автоматическая настройка.epf"), Config() }, platform81.Arguments());
                 Assert.Null(launcher.Arguments(0));
@@ -134,8 +129,8 @@ namespace Tests
             WriteBases("[Первая]\r\nConnect=File=\"/bases/first\";\r\n[Вторая]\r\nConnect=Srvr=\"srv\";Ref=\"second\";\r\n");
             using (Dialogs dialogs = new Dialogs(form =>
             {
-                Find<ListBox>(form, "basesList").SelectedIndex = 1;
-                Find<Button>(form, "okButton").PerformClick();
+                Dialogs.Find<ListBox>(form, "basesList").SelectedIndex = 1;
+                Dialogs.Find<Button>(form, "okButton").PerformClick();
             }))
             {
                 Assert.False(new Setup1CForm().Initialize());
@@ -150,7 +145,7 @@ namespace Tests
         {
             Register("81", platform81.Path);
             WriteBases("[Первая]\r\nConnect=File=\"/bases/first\";\r\n[Вторая]\r\nConnect=File=\"/bases/second\";\r\n");
-            using (new Dialogs(form => Find<Button>(form, "cancelButton").PerformClick()))
+            using (new Dialogs(form => Dialogs.Find<Button>(form, "cancelButton").PerformClick()))
                 Assert.False(new Setup1CForm().Initialize());
 
             Assert.Null(platform81.Arguments(1000));
@@ -187,12 +182,12 @@ namespace Tests
             using (Setup1CForm form = new Setup1CForm())
             {
                 MethodInfo click = typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic);
-                LinkLabel link = Find<LinkLabel>(form, "linkLabel1");
+                LinkLabel link = Dialogs.Find<LinkLabel>(form, "linkLabel1");
                 click.Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
                 Assert.Null(document.Arguments(1000));
 
                 form.DocPath = document.Path;
-                link = Find<LinkLabel>(form, "driverDocLabel");
+                link = Dialogs.Find<LinkLabel>(form, "driverDocLabel");
                 click.Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
                 Assert.NotNull(document.Arguments());
             }
