@@ -66,6 +66,17 @@ namespace Tests
         }
 
         [Fact]
+        public void InstallCopiesProcessingsOfAFolderWithoutSubfolders()
+        {
+            Directory.Delete(Path.Combine(target, "Обработки для 1С", "Sub"), true);
+            File.WriteAllText(Path.Combine(target, "Обработки для 1С", "setup.epf"), "epf");
+
+            Install("targ", target);
+
+            Assert.Equal("epf", File.ReadAllText(Path.Combine(target, "Default1C", "setup.epf")));
+        }
+
+        [Fact]
         public void SecondInstallKeepsExchangesCountAndLastRunningDate()
         {
             Registry.SetValue(DriverKey, "ExchangesCount", new byte[] { 1, 2, 3 }, RegistryValueKind.Binary);

@@ -259,7 +259,7 @@ namespace DriverWiFiInstaller
                     DirectoryInfo handlers1cpath = new DirectoryInfo(Path.Combine(targ, "Обработки для 1С"));
                     if (handlers1cpath.Exists)
                     {
-                        DirectoryInfo confpath = new DirectoryInfo(Path.Combine(targ, "Default1C"));
+                        DirectoryInfo confpath = Directory.CreateDirectory(Path.Combine(targ, "Default1C"));
                         CopyFilesRecursively(handlers1cpath, confpath);
                     }
                 }
@@ -563,7 +563,9 @@ namespace DriverWiFiInstaller
             IntPtr pPrimaryToken = new IntPtr();
             if (!DuplicateTokenEx(hUserToken, MAXIMUM_ALLOWED, ref tokenAttributes, SECURITY_IMPERSONATION_LEVEL.SecurityIdentification, TOKEN_TYPE.TokenPrimary, out pPrimaryToken))
             {
-                throw new Exception("Создание основного токена завершилось с ошибкой: " + Marshal.GetLastWin32Error());
+                int error = Marshal.GetLastWin32Error();
+                CloseHandle(hUserToken);
+                throw new Exception("Создание основного токена завершилось с ошибкой: " + error);
             }
             CloseHandle(hUserToken);
 
@@ -583,11 +585,16 @@ namespace DriverWiFiInstaller
             startUpInfo.dwFlags = STARTF_USESHOWWINDOW;
             startUpInfo.wShowWindow = SW_SHOW;
             PROCESS_INFORMATION procInfo;
-            if (!CreateProcessAsUser(pPrimaryToken, null, url, ref processAttributes, ref threadAttributes, false, CREATE_UNICODE_ENVIRONMENT, pEnvironment, null, ref startUpInfo, out procInfo))
+            if (!CreateProcessAsUser(pPrimaryToken, url, "\"" + url + "\"", ref processAttributes, ref threadAttributes, false, CREATE_UNICODE_ENVIRONMENT, pEnvironment, null, ref startUpInfo, out procInfo))
             {
                 int result = Marshal.GetLastWin32Error();
+                if (pEnvironment != IntPtr.Zero)
+                    DestroyEnvironmentBlock(pEnvironment);
+                CloseHandle(pPrimaryToken);
                 throw new Exception("Создание процесса завершилось с ошибкой: " + result);
             }
+            CloseHandle(procInfo.hProcess);
+            CloseHandle(procInfo.hThread);
 
             //сброс окружения пользователя
             if (pEnvironment != IntPtr.Zero)
