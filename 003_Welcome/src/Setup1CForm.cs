@@ -46,7 +46,11 @@ namespace Welcome
 					if (platformPath == null)
 						platformPath = root.OpenSubKey(string.Format("Wow6432Node\\CLSID\\{0}\\LocalServer32", uuidPlatformKey));
 					if (platformPath != null)
+					{
 						strRegPath = platformPath.GetValue("").ToString();
+						platformPath.Close();
+					}
+					platformKey.Close();
 					if (string.IsNullOrEmpty(strRegPath) || !File.Exists(strRegPath))
 						strRegPath = "";
 				}
