@@ -156,7 +156,7 @@ namespace DriverWiFiInstaller
             {
                 //запуск распаковки компоненты 64-битного режима
                 string targ = Context.Parameters["targ"];
-                Decompress64x(targ);
+                RegisterCom64x(targ);
                 //запуск приветственного окна
                 RunWelcome(targ);
             }
@@ -169,14 +169,14 @@ namespace DriverWiFiInstaller
                 if (!url.StartsWith("http"))
                     url = "\"" + url + "\"";
 
-                System.Diagnostics.ProcessStartInfo startyrl = new System.Diagnostics.ProcessStartInfo("explorer.exe", url);
-                System.Diagnostics.Process.Start(startyrl);
+                System.Diagnostics.ProcessStartInfo startUrl = new System.Diagnostics.ProcessStartInfo("explorer.exe", url);
+                System.Diagnostics.Process.Start(startUrl);
             }
             catch
             { }
         }
 
-        private void Decompress64x(string targ)
+        private void RegisterCom64x(string targ)
         {
             try
             {
@@ -529,11 +529,11 @@ namespace DriverWiFiInstaller
         {
             try
             {
-                string inipath = Path.Combine(targ, "welcome.exe");
-                if (File.Exists(inipath))
+                string welcomePath = Path.Combine(targ, "welcome.exe");
+                if (File.Exists(welcomePath))
                 {
                     //запускаем файл от имени вошедшего пользователя
-                    CreateProcessAsLoggedInUser(inipath);
+                    CreateProcessAsLoggedInUser(welcomePath);
                 }
             }
             catch
@@ -541,7 +541,7 @@ namespace DriverWiFiInstaller
         }
 
         //дополнительный код для запуска от имени вошедшего пользователя
-        private void CreateProcessAsLoggedInUser(string url)
+        private void CreateProcessAsLoggedInUser(string appPath)
         {
             //получение ID сессии
             uint dwSessionId = WTSGetActiveConsoleSessionId();
@@ -585,7 +585,7 @@ namespace DriverWiFiInstaller
             startUpInfo.dwFlags = STARTF_USESHOWWINDOW;
             startUpInfo.wShowWindow = SW_SHOW;
             PROCESS_INFORMATION procInfo;
-            if (!CreateProcessAsUser(pPrimaryToken, url, "\"" + url + "\"", ref processAttributes, ref threadAttributes, false, CREATE_UNICODE_ENVIRONMENT, pEnvironment, null, ref startUpInfo, out procInfo))
+            if (!CreateProcessAsUser(pPrimaryToken, appPath, "\"" + appPath + "\"", ref processAttributes, ref threadAttributes, false, CREATE_UNICODE_ENVIRONMENT, pEnvironment, null, ref startUpInfo, out procInfo))
             {
                 int result = Marshal.GetLastWin32Error();
                 if (pEnvironment != IntPtr.Zero)

@@ -39,8 +39,7 @@ namespace Welcome
 				if (platformKey != null)
 				{
 					String uuidPlatformKey = platformKey.GetValue("").ToString();
-					RegistryKey platformPath;
-  					platformPath = root.OpenSubKey(string.Format("CLSID\\{0}\\LocalServer32", uuidPlatformKey));
+					RegistryKey platformPath = root.OpenSubKey(string.Format("CLSID\\{0}\\LocalServer32", uuidPlatformKey));
 					// A 32-bit registration on 64-bit Windows lives only under Wow6432Node, so it
 					// is tried when the native key is absent.
 					if (platformPath == null)
@@ -145,8 +144,8 @@ namespace Welcome
 			}
 			string binPath = System.IO.Path.Combine(driverBasePath, "Обработки для 1С");
 			strEPF = System.IO.Path.Combine(binPath, strEPF);
-			string strLogConfig = System.IO.Path.Combine(appDataPath, @"Cleverence");
-			strLogConfig = System.IO.Path.Combine(strLogConfig, @"Backups");
+			string strBackupPath = System.IO.Path.Combine(appDataPath, @"Cleverence");
+			strBackupPath = System.IO.Path.Combine(strBackupPath, @"Backups");
 			ProcessStartInfo startInfo = new ProcessStartInfo();
 			startInfo.FileName = strExe;
 			startInfo.Arguments = "enterprise ";
@@ -154,7 +153,7 @@ namespace Welcome
 			{
 				// /c hands the processing one string, the base name and the backup folder joined
 				// by '|'.
-				startInfo.Arguments += "/execute\"" + strEPF + "\" /c\"" + strBaseName + "|" + strLogConfig + "\"";
+				startInfo.Arguments += "/execute\"" + strEPF + "\" /c\"" + strBaseName + "|" + strBackupPath + "\"";
 			}
 			else
 			{
@@ -164,11 +163,11 @@ namespace Welcome
 					startInfo.Arguments += @"/s""";
 				else
 					startInfo.Arguments += @"/f""";
-				startInfo.Arguments += curBase.Path + "\" /execute\"" + strEPF + "\" /c\"" + strBaseName + "|" + strLogConfig + "\"";
+				startInfo.Arguments += curBase.Path + "\" /execute\"" + strEPF + "\" /c\"" + strBaseName + "|" + strBackupPath + "\"";
 			}
 			// Returns true as soon as the process is started. What happens inside the platform is
 			// not observed.
-			Process p = Process.Start(startInfo);
+			Process.Start(startInfo);
 			return true;
 		}
 

@@ -36,7 +36,7 @@ namespace LicenseManagerProgram
         {
             // A null font falls back to Trebuchet MS 12, and a null message clears the text.
             if (font != null)
-                rtbInfo.Font = (Font)font;
+                rtbInfo.Font = font;
             else
                 rtbInfo.Font = new Font("Trebuchet MS", 12);
 
@@ -74,15 +74,13 @@ namespace LicenseManagerProgram
             // Any exception is swallowed, so false means either no licence or an error. Only
             // success changes the form; on failure the timer handler switches to key entry.
             string deviceCode = terminalId;
-            Exception exp = null;
             bool result = false;
             try
             {
                 result = partOfGetOldLicense(deviceCode);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                exp = e;
             }
 
             Font font = new Font("Trebuchet MS", 12);
@@ -102,9 +100,7 @@ namespace LicenseManagerProgram
             bool result = false;
 
             ExternalServer externServer = new ExternalServer();
-            string license = null;
-         
-                license = externServer.GetExistedLicense(License.GetNameOfProduct(), deviceCode);
+            string license = externServer.GetExistedLicense(License.GetNameOfProduct(), deviceCode);
 
             // A null reply means the server has no licence for the device, and nothing is saved.
             if (license != null)
@@ -122,9 +118,7 @@ namespace LicenseManagerProgram
             bool result = false;
 
             ExternalServer externServer = new ExternalServer();
-            string license = null;
-
-                  license = externServer.GetLicense(deviceCode, licCode);
+            string license = externServer.GetLicense(deviceCode, licCode);
 
             if (license != null)
             {
@@ -279,8 +273,7 @@ namespace LicenseManagerProgram
         /// </summary>
         private void tbCode_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // Character code 13 is Enter.
-            if (e.KeyChar == 13)
+            if (e.KeyChar == (char)Keys.Enter)
                 TryGetLicense();
         }
 

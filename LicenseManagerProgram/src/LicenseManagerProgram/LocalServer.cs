@@ -29,20 +29,15 @@ namespace LicenseManagerProgram
 
         private string GetServerConfigPath()
         {
-            string res = "";
-
             string folder = AppDomain.CurrentDomain.SetupInformation.ApplicationBase;
             string parentFolder = System.IO.Path.GetDirectoryName(System.IO.Path.GetDirectoryName(folder));
             // Uses the same two-levels-up base as the licence folder, pointing at the server's own
             // config file.
-            res = System.IO.Path.Combine(parentFolder, @"Server\Alnotor.MobileSMARTS.Server.exe.config");
-            return res;
+            return System.IO.Path.Combine(parentFolder, @"Server\Alnotor.MobileSMARTS.Server.exe.config");
         }
 
         private string GetPort()
         {
-            string port = "";
-
             Special.Configuration.ConfigurationFile file = new Special.Configuration.ConfigurationFile(GetServerConfigPath());
             string confPort = file.AppSettings["serverPort"];
             // An empty setting falls back to port 9500.
@@ -50,9 +45,7 @@ namespace LicenseManagerProgram
             {
                 confPort = "9500";
             }
-            port = confPort;
-
-            return port;
+            return confPort;
         }
 
         private string FormatWebServiceAddress()
@@ -124,9 +117,7 @@ namespace LicenseManagerProgram
             try
             {
                 CheckInitialization();
-                object o = LoadObjectFromString(dataStorage.GetLicenseInfo());
-                DeviceInfoCollection icoll = o as DeviceInfoCollection;
-                return icoll;
+                return LoadObjectFromString(dataStorage.GetLicenseInfo()) as DeviceInfoCollection;
             }
             catch (Exception e)
             {
@@ -140,9 +131,7 @@ namespace LicenseManagerProgram
             try
             {
                 CheckInitialization();
-                object o = LoadObjectFromString(dataStorage.GetDevices());
-                DeviceInfoCollection icoll = o as DeviceInfoCollection;
-                return icoll;
+                return LoadObjectFromString(dataStorage.GetDevices()) as DeviceInfoCollection;
             }
             catch (Exception e)
             {

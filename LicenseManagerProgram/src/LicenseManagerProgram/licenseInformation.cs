@@ -112,7 +112,7 @@ namespace LicenseManagerProgram
 
         public static List<licenseInformation> GetCurrentLicense()
         {
-             List<licenseInformation> licenseInfo = new List<licenseInformation>() { };
+             List<licenseInformation> licenseInfo = new List<licenseInformation>();
 
             string[] currentPaths = licenseInformation.GetLicensePaths();
 
@@ -124,7 +124,7 @@ namespace LicenseManagerProgram
                     // message is closed.
                     if (!Directory.Exists(path))
                     {
-                        DialogResult result = MessageBox.Show("Менеджер лицензий установлен неверно. Работа приложения будет завершена.", "",
+                        MessageBox.Show("Менеджер лицензий установлен неверно. Работа приложения будет завершена.", "",
                                    MessageBoxButtons.OK, MessageBoxIcon.Stop);
                         Environment.Exit(0);
                     }
